@@ -28,7 +28,7 @@ public class movimentoFP : MonoBehaviour {
    void Start()
    {
       PlayerPrefs.SetString("bateu", "false");
-      // "nada" matches none of the three states, so speed stays as set until another script writes
+      // "nada" matches none of the three states, so speed stays as set until a pedal of controlePedais writes
       // "acelerando".
       PlayerPrefs.SetString("acelerando", "nada");
 }
