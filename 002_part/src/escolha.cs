@@ -137,6 +137,9 @@ public class escolha : MonoBehaviour
     {
 	// Saves the chosen model before loading, since the ride scene reads "moto" in Start.
 	PlayerPrefs.SetInt("moto", motoModelo);
+	// Stage and view for final_cena's retry: "fase2_perto" is stage 2, view "perto"; "fase1_pertoo" is "perto" too.
+	PlayerPrefs.SetInt("fase", int.Parse(nome.Substring(4, 1)));
+	PlayerPrefs.SetString("view", nome.Substring(6).Replace("pertoo", "perto"));
 	audio.PlayOneShot(selectFase);
 	loading.SetActive(true);
 	sceneLoader.SendMessage("CarregarFase", nome, SendMessageOptions.DontRequireReceiver);
