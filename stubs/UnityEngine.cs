@@ -328,10 +328,10 @@ namespace UnityEngine
         internal static string pendingLevel;
         static int frame;
         static float fixedTime;
-        static string last;
+        static HashSet<string> lastFrame = new HashSet<string>(), thisFrame = new HashSet<string>();
 
         public static readonly List<string> Log = new List<string>();
-        /// <summary>Host: also print each new log line on the console.</summary>
+        /// <summary>Host: also print the log on the console, less the lines that repeat frame after frame.</summary>
         public static bool Echo;
 
         public static void Register(string scene, Action build) => scenes[scene] = build;
@@ -374,6 +374,8 @@ namespace UnityEngine
         public static void Frame(float dt = 0.02f)
         {
             frame++;
+            (lastFrame, thisFrame) = (thisFrame, lastFrame);
+            thisFrame.Clear();
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (var b in Scripts().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
@@ -404,8 +406,8 @@ namespace UnityEngine
         internal static void Write(string line)
         {
             Log.Add(line);
-            if (Echo && line != last) Console.WriteLine($"{Time.time,6:0.00}  {line}");
-            last = line;
+            if (Echo && !lastFrame.Contains(line)) Console.WriteLine($"{Time.time,6:0.00}  {line}");
+            thisFrame.Add(line);
         }
 
         static List<MonoBehaviour> Scripts() =>
