@@ -28,7 +28,6 @@ shop.back();
 shop.carregarFase("fase2_perto");
 Ride();
 Tap(0); // "retry"
-Until("fase2_perto", 2);
 Ride();
 Tap(2); // "menu"
 Until("escolha", 2);
@@ -49,7 +48,8 @@ static void Tap(float x)
 // Accelerator down, a tilt each way, then the pedal let go until the obstacle ends the ride on "final".
 static void Ride()
 {
-    Engine.Frame();
+    Until("fase", 2);
+    Engine.Run(0.04f); // the camera spawns the bike, which starts on the next frame
     var pedals = GameObject.Find("pedais").GetComponent<controlePedais>();
     pedals.acelerar();
     Engine.Run(0.5f);

@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             if (!Engine.scenes.ContainsKey(name)) { Engine.Write("level " + name + " is not in the build"); return; }
             Engine.Write("LoadLevel " + name);
-            loadedLevelName = Engine.pendingLevel = name;
+            Engine.pendingLevel = name;
         }
         public static void OpenURL(string url) => Engine.Write("OpenURL " + url);
         public static void Quit() => Engine.Write("Quit");
@@ -363,7 +363,7 @@ namespace UnityEngine
         {
             Clear(); scenes.Clear(); Log.Clear(); PlayerPrefs.DeleteAll(); Input.axes.Clear();
             Time.time = fixedTime = 0; Time.timeScale = 1; Input.acceleration = default; Input.tapped = false;
-            pendingLevel = null; Application.loadedLevelName = "";
+            Screen.sleepTimeout = 0; pendingLevel = null; Application.loadedLevelName = "";
         }
 
         public static void Run(float seconds)
