@@ -28,7 +28,7 @@ public class ligarCenario : MonoBehaviour {
 			
 		}
 		
-		if(other.tag == "jogador" && podeCriar == jaColidiu)
+		else if(other.tag == "jogador" && podeCriar == jaColidiu)
 		{
 			
 			novoCenario.SetActive(true);
