@@ -366,19 +366,21 @@ namespace UnityEngine
             Screen.sleepTimeout = 0; pendingLevel = null; Application.loadedLevelName = "";
         }
 
+        /// <summary>Host: frames for this many seconds.</summary>
         public static void Run(float seconds)
         {
             for (float t = 0; t < seconds - 0.001f; t += 0.02f) Frame();
         }
 
-        public static void Frame(float dt = 0.02f)
+        /// <summary>Host: one frame of 0.02 seconds, in Unity's order.</summary>
+        public static void Frame()
         {
             frame++;
             (lastFrame, thisFrame) = (thisFrame, lastFrame);
             thisFrame.Clear();
-            Time.deltaTime = dt * Time.timeScale;
+            Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var b in Scripts().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
+            foreach (var b in Scripts().Where(b => !b.started && Live(b))) { b.started = true; Call(b, "Start"); }
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
             {
                 foreach (var b in Scripts().Where(b => b.started)) Call(b, "FixedUpdate");

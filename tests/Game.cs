@@ -48,5 +48,15 @@ public abstract class Game
         Engine.Build("test");
     }
 
+    /// <summary>The level opens this many seconds from now, and not before.</summary>
+    protected static void Opens(string level, float seconds)
+    {
+        var now = Application.loadedLevelName;
+        Engine.Run(seconds - 0.1f);
+        Assert.Equal(now, Application.loadedLevelName);
+        Engine.Run(0.2f);
+        Assert.Equal(level, Application.loadedLevelName);
+    }
+
     protected static int Count(string line) => Engine.Log.Count(l => l == line);
 }

@@ -67,19 +67,22 @@ public class MenuTests : Game
 
         Tap(0);
         Assert.True(GameObject.Find("fade(Clone)"));
-        Engine.Run(1.9f);
-        Assert.Equal("menu2", Application.loadedLevelName);
-        Engine.Run(0.2f);
-        Assert.Equal("menuEscolha", Application.loadedLevelName);
+        Opens("menuEscolha", 2);
+    }
+
+    /// <summary>The shop, started with this much saved cash.</summary>
+    static escolha Shop(int cash)
+    {
+        PlayerPrefs.SetInt("cash", cash);
+        Engine.Build("escolha");
+        Engine.Frame();
+        return Find<escolha>("escolha");
     }
 
     [Fact]
     public void ShopShowsTheSavedCashAndComprarBuysMoto2()
     {
-        PlayerPrefs.SetInt("cash", 250);
-        Engine.Build("escolha");
-        Engine.Frame();
-        var shop = Find<escolha>("escolha");
+        var shop = Shop(250);
         Assert.Equal("$ 250", shop.cash.text);
         shop.next();
         shop.comprar();
@@ -92,10 +95,7 @@ public class MenuTests : Game
     [Fact]
     public void ShopSlotsShowTheirBikeAndButtonsAndCarregarFaseLoadsTheRide()
     {
-        PlayerPrefs.SetInt("cash", 399);
-        Engine.Build("escolha");
-        Engine.Frame();
-        var shop = Find<escolha>("escolha");
+        var shop = Shop(399);
         shop.next();
         Assert.True(shop.carro2.activeSelf && shop.botaoBuy.activeSelf && shop.backBt.activeSelf);
         Assert.False(shop.carro1.activeSelf || shop.botaoPlay.activeSelf);
@@ -124,9 +124,7 @@ public class MenuTests : Game
     [Fact]
     public void RetryOnTheEndScreenLoadsTheRideChosenInTheShop()
     {
-        Engine.Build("escolha");
-        Engine.Frame();
-        Find<escolha>("escolha").carregarFase("fase1_pertoo");
+        Shop(0).carregarFase("fase1_pertoo");
         Engine.Frame();
         Engine.Build("final");
         Tap(0);
@@ -154,10 +152,7 @@ public class MenuTests : Game
         Tap(2);
         Assert.Equal("false", PlayerPrefs.GetString("bateu"));
         Assert.Contains("telaLoading animates", Engine.Log);
-        Engine.Run(0.8f);
-        Assert.Equal("final", Application.loadedLevelName);
-        Engine.Run(0.2f);
-        Assert.Equal("escolha", Application.loadedLevelName);
+        Opens("escolha", 0.9f);
     }
 
     [Fact]

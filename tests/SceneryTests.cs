@@ -58,7 +58,7 @@ public class SceneryTests : Game
     }
 
     [Fact]
-    public void OncomingTrafficFallsByATenthOfFiveEachPhysicsStep()
+    public void OncomingTrafficFallsByPointTwoEachPhysicsStep()
     {
         var car = Scenes.New("carro", z: 10).AddComponent<movimentoPlayer2>();
         Engine.Run(0.1f);
