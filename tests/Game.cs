@@ -58,5 +58,14 @@ public abstract class Game
         Assert.Equal(level, Application.loadedLevelName);
     }
 
+    /// <summary>Holds for this many seconds from now, and no longer.</summary>
+    protected static void Lasts(Func<bool> holds, float seconds)
+    {
+        Engine.Run(seconds - 0.1f);
+        Assert.True(holds());
+        Engine.Run(0.2f);
+        Assert.False(holds());
+    }
+
     protected static int Count(string line) => Engine.Log.Count(l => l == line);
 }

@@ -12,10 +12,7 @@ public class SceneryTests : Game
         Bike();
         Engine.Frame();
         Assert.Equal(100, GameObject.Find("estrada2(Clone)").transform.position.z);
-        Engine.Run(9.9f);
-        Assert.True(GameObject.Find("estrada"));
-        Engine.Run(0.2f);
-        Assert.False(GameObject.Find("estrada"));
+        Lasts(() => GameObject.Find("estrada"), 10);
     }
 
     [Fact]
@@ -33,10 +30,7 @@ public class SceneryTests : Game
         var spawned = new[] { "t2(Clone)", "t3(Clone)", "t4(Clone)" }.Where(n => GameObject.Find(n)).ToList();
         Assert.Single(spawned);
         Assert.Equal(100, GameObject.Find(spawned[0]).transform.position.z);
-        Engine.Run(5.9f);
-        Assert.True(road.gameObject);
-        Engine.Run(0.2f);
-        Assert.False(road.gameObject);
+        Lasts(() => road.gameObject, 6);
     }
 
     [Fact]
@@ -164,9 +158,7 @@ public class SceneryTests : Game
         var second = GameObject.Find("elefante(Clone)");
         first.SetActive(true);
         Assert.Equal(new[] { 5f, 8f }, new[] { first.transform.position.z, second.transform.position.z });
-        Engine.Run(6.9f);
-        Assert.True(first && second);
-        Engine.Run(0.2f);
+        Lasts(() => first && second, 7);
         Assert.False(first || second);
     }
 
@@ -180,9 +172,7 @@ public class SceneryTests : Game
         Bike();
         Engine.Frame();
         Assert.True(show.obj1.activeSelf && show.obj2.activeSelf);
-        Engine.Run(6.9f);
-        Assert.True(show.obj1.activeSelf && show.obj2.activeSelf);
-        Engine.Run(0.2f);
+        Lasts(() => show.obj1.activeSelf && show.obj2.activeSelf, 7);
         Assert.False(show.obj1.activeSelf || show.obj2.activeSelf);
     }
 
@@ -191,10 +181,7 @@ public class SceneryTests : Game
     {
         var hidden = Scenes.New("h");
         hidden.AddComponent<h>();
-        Engine.Run(1.9f);
-        Assert.True(hidden.activeSelf);
-        Engine.Run(0.2f);
-        Assert.False(hidden.activeSelf);
+        Lasts(() => hidden.activeSelf, 2);
     }
 
     [Fact]
