@@ -187,6 +187,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
+        public bool enabled = true;
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
         public void StartCoroutine(string methodName) => Engine.Call(this, methodName);
         public void StartCoroutine_Auto(IEnumerator routine) => Engine.StartRoutine(this, routine);
@@ -383,10 +384,10 @@ namespace UnityEngine
             foreach (var b in Scripts().Where(b => !b.started && Live(b))) { b.started = true; Call(b, "Start"); }
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime; fixedTime -= Time.fixedDeltaTime)
             {
-                foreach (var b in Scripts().Where(b => b.started)) Call(b, "FixedUpdate");
+                foreach (var b in Scripts().Where(b => b.started && b.enabled)) Call(b, "FixedUpdate");
                 Step();
             }
-            foreach (var b in Scripts().Where(b => b.started)) Call(b, "Update");
+            foreach (var b in Scripts().Where(b => b.started && b.enabled)) Call(b, "Update");
             foreach (var r in routines.ToList())
                 if (!Live(r.owner)) routines.Remove(r);
                 else if (r.wait is WaitForSeconds ? Time.time >= r.until : r.wait is WWW w ? w.isDone || w.Read() : frame > r.frame) Resume(r);

@@ -24,12 +24,13 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void DownloadOfAMissingFileNeverOpensTheLevel()
+    public void DownloadOfAMissingFileShowsTheErrorAndNeverOpensTheLevel()
     {
         Engine.Build(Scenes.First);
         Find<LoadAssetBundle>("LoadAssetBundle").bundleURL = "file:///nowhere/bundle.unity3d";
         Engine.Run(1);
         Assert.Equal(Scenes.First, Application.loadedLevelName);
+        Assert.StartsWith("Download failed: ", Find<Text>("status").text);
     }
 
     [Fact]

@@ -102,18 +102,20 @@ public class RideTests : Game
         var bike = Ride(scene, 1, name);
         dynamic ride = (object)bike.GetComponent<movimentoPlayer>() ?? bike.GetComponent<movimentoFP>();
         var pedals = Find<controlePedais>("pedais");
+        ride.deslocamento = 0.9f;
         pedals.acelerar();
-        Engine.Run(2);
-        Assert.InRange((float)ride.deslocamento, 1, 1.5f);
+        Engine.Run(3);
+        // One coroutine at a time: 0.004 each tenth of a second, and no more than one step past the top.
+        Assert.InRange((float)ride.deslocamento, 1, 1.005f);
         var top = (float)ride.deslocamento;
         var log = Engine.Log.Count;
         pedals.soltar();
         Engine.Run(1);
-        Assert.InRange((float)ride.deslocamento, floor, top - 0.05f);
-        Assert.Contains(name + " plays motor", Engine.Log.Skip(log));
+        Assert.InRange((float)ride.deslocamento, top - 0.025f, top - 0.015f);
+        Assert.Single(Engine.Log.Skip(log), name + " plays motor");
         pedals.freiar();
-        Engine.Run(2);
-        Assert.InRange((float)ride.deslocamento, floor - 0.2f, floor);
+        Engine.Run(5);
+        Assert.InRange((float)ride.deslocamento, floor - 0.01f, floor);
     }
 
     [Fact]

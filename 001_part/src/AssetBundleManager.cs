@@ -5,6 +5,7 @@ public interface IDownloadListener
     {
         void OnDownloadFinished(DownloadInfo downloadInfo);
         void OnDownloadProgress(DownloadInfo downloadInfo);
+        void OnDownloadFailed(string error);
     }
 
 public class AssetBundleManager : MonoBehaviour, IDownloadListener {
@@ -27,6 +28,11 @@ public class AssetBundleManager : MonoBehaviour, IDownloadListener {
     void IDownloadListener.OnDownloadFinished(DownloadInfo downloadInfo)
     {
         Application.LoadLevel(LevelToLoad);
+    }
+
+    void IDownloadListener.OnDownloadFailed(string error)
+    {
+        status.text = "Download failed: " + error;
     }
 
     void IDownloadListener.OnDownloadProgress(DownloadInfo downloadInfo)

@@ -52,8 +52,10 @@ public class LoadAssetBundle : MonoBehaviour {
             yield return request;
             if (request.error != null)
             {
-                // Throwing ends the coroutine, so listeners never get OnDownloadFinished.
-                throw new Exception("WWW download had an error:" + request.error);
+                // Listeners get the error instead of OnDownloadFinished, and Update stops polling progress.
+                enabled = false;
+                TellListenersAboutDownloadFailed(request.error);
+                yield break;
             }
             AssetBundle bundle = request.assetBundle;
             bundle.LoadAll();
@@ -81,6 +83,14 @@ public class LoadAssetBundle : MonoBehaviour {
             DownloadInfo downloadInfo = new DownloadInfo();
             downloadInfo.CurrentPercentage = 100;
             downloadListener.OnDownloadFinished(downloadInfo);
+        }
+    }
+
+    void TellListenersAboutDownloadFailed(string error)
+    {
+        foreach (IDownloadListener downloadListener in DownloadListeners)
+        {
+            downloadListener.OnDownloadFailed(error);
         }
     }
 

@@ -36,6 +36,7 @@ public class movimentoFP : MonoBehaviour {
 	void FixedUpdate () 
 	{
 
+		string anterior = acelerarBool;
 		acelerarBool = PlayerPrefs.GetString("acelerando");
 		
 		posAtual = horizontal;
@@ -52,25 +53,25 @@ public class movimentoFP : MonoBehaviour {
 		movimento = new Vector3(horizontal, 0, 0);
 		rigidbody.AddForce(movimento * speed);
 		// A força que será aplicada no jogador
-		if(acelerarBool == "true"){
+		if(acelerarBool == "true" && acelerarBool != anterior){
 			GetComponent<AudioSource>().Stop();
 			
 			acelerando.gameObject.SetActive(true);
 			
-			// Runs every step while the state holds, so a new coroutine starts each step and they
-			// all add to deslocamento at once.
+			// Runs only on the step the state changes, so one coroutine adds to deslocamento until the
+			// top speed or another state.
 			StartCoroutine(acelerar());
 			
 		}
 
-		if(acelerarBool == "false")
+		if(acelerarBool == "false" && acelerarBool != anterior)
 		{
 			acelerando.gameObject.SetActive(false);
 			GetComponent<AudioSource>().Play();
 			StartCoroutine(desacelerar());
 		}
 		
-		if(acelerarBool == "freiar")
+		if(acelerarBool == "freiar" && acelerarBool != anterior)
 		{
 			GetComponent<AudioSource>().Stop();
 
@@ -97,7 +98,7 @@ public class movimentoFP : MonoBehaviour {
 
 	IEnumerator acelerar()
 	{
-		while(deslocamento < deslocamentoMaximo) 
+		while(deslocamento < deslocamentoMaximo && acelerarBool == "true") 
 		{
 			yield return new WaitForSeconds (0.1f);
 			deslocamento += 0.2f * Time.deltaTime;
@@ -108,7 +109,7 @@ public class movimentoFP : MonoBehaviour {
 	IEnumerator desacelerar()
 	{
 		// Coasting stops lowering deslocamento at 0.2, so the vehicle never comes to a halt.
-		while(deslocamento > 0.2f) 
+		while(deslocamento > 0.2f && acelerarBool == "false") 
 		{
 			yield return new WaitForSeconds (0.1f);
 			deslocamento -= 0.002f;
@@ -117,7 +118,7 @@ public class movimentoFP : MonoBehaviour {
 	
 	IEnumerator freiar()
 	{
-		while(deslocamento > 0.2f) 
+		while(deslocamento > 0.2f && acelerarBool == "freiar") 
 		{
 			yield return new WaitForSeconds (0.01f);
 			deslocamento -= 0.2f * Time.deltaTime;

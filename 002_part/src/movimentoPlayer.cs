@@ -59,6 +59,7 @@ public class movimentoPlayer : MonoBehaviour {
 
 	void Update () {
 
+		string anterior = acelerarBool;
 		acelerarBool = PlayerPrefs.GetString("acelerando");
 		
 		posAtual = horizontal;
@@ -93,18 +94,18 @@ public class movimentoPlayer : MonoBehaviour {
 		movimento = new Vector3(horizontal, 0, 0);
 		rigidbody.AddForce(movimento * speed);
 		// A força que será aplicada no jogador
-		if(acelerarBool == "true"){
+		if(acelerarBool == "true" && acelerarBool != anterior){
 			StartCoroutine(acelerar());
 		}
 
-		if(acelerarBool == "false")
+		if(acelerarBool == "false" && acelerarBool != anterior)
 		{
 			acelerando.gameObject.SetActive(false);
 			GetComponent<AudioSource>().Play();
 			StartCoroutine(desacelerar());
 		}
 		
-		if(acelerarBool == "freiar")
+		if(acelerarBool == "freiar" && acelerarBool != anterior)
 		{
 			acelerando.gameObject.SetActive(false);
 			
@@ -114,7 +115,7 @@ public class movimentoPlayer : MonoBehaviour {
 	
 	IEnumerator acelerar()
 	{
-		while(deslocamento < deslocamentoMaximo) 
+		while(deslocamento < deslocamentoMaximo && acelerarBool == "true") 
 		{
 			yield return new WaitForSeconds (0.1f);
 			deslocamento += 0.2f * Time.deltaTime;
@@ -124,7 +125,7 @@ public class movimentoPlayer : MonoBehaviour {
 	IEnumerator desacelerar()
 	{
 		// Coasting floors at 0.4 and braking at 0.3, higher than the first-person controller.
-		while(deslocamento > 0.4f) 
+		while(deslocamento > 0.4f && acelerarBool == "false") 
 		{
 			yield return new WaitForSeconds (0.1f);
 			deslocamento -= 0.002f;
@@ -133,7 +134,7 @@ public class movimentoPlayer : MonoBehaviour {
 	
 	IEnumerator freiar()
 	{
-		while(deslocamento > 0.3f) 
+		while(deslocamento > 0.3f && acelerarBool == "freiar") 
 		{
 			yield return new WaitForSeconds (0.01f);
 			deslocamento -= 0.5f * Time.deltaTime;
