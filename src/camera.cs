@@ -80,7 +80,7 @@ public class camera : MonoBehaviour
 	if (PlayerPrefs.GetString("bateu") == "true" && !viuPropaganda)
 	{
 	    viuPropaganda = true;
-	    StartCoroutine_Auto(terminarfase());
+	    StartCoroutine(terminarfase());
 	}
     }
 

@@ -82,7 +82,7 @@ public class camera_fps : MonoBehaviour
 	if (PlayerPrefs.GetString("bateu") == "true" && !viuPropaganda)
 	{
 	    viuPropaganda = true;
-	    StartCoroutine_Auto(terminarfase());
+	    StartCoroutine(terminarfase());
 	}
     }
 

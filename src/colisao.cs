@@ -15,7 +15,7 @@ public class colisao : MonoBehaviour
     public virtual void Start()
     {
 	modeloMoto = PlayerPrefs.GetInt("moto");
-	StartCoroutine_Auto(inicializar());
+	StartCoroutine(inicializar());
 	// Finds the camera by name, so the scene object must be called "Main Camera" for the music
 	// stop to work.
 	cameraPrinc = GameObject.Find("Main Camera");

@@ -28,13 +28,13 @@ public class final_cena : MonoBehaviour
 		{
 		    telaLoading.animation.Play();
 		    audio.PlayOneShot(motoSom);
-		    StartCoroutine_Auto(fases());
+		    StartCoroutine(fases());
 		}
 		if (hit.transform.tag == "menu")
 		{
 		    telaLoading.animation.Play();
 		    audio.PlayOneShot(motoSom);
-		    StartCoroutine_Auto(menus());
+		    StartCoroutine(menus());
 		}
 	    }
 	}

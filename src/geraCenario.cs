@@ -20,7 +20,7 @@ public class geraCenario : MonoBehaviour
 	if (other.tag == "jogador")
 	{
 	    Instantiate(terreno2, posGer.transform.position, posGer.transform.rotation);
-	    StartCoroutine_Auto(destruirCen());
+	    StartCoroutine(destruirCen());
 	}
     }
 

@@ -35,7 +35,7 @@ public class geraCenarioFinal : MonoBehaviour
 	    }
 	    // Every entry by the player spawns another piece, so the trigger should only fire once per
 	    // pass.
-	    StartCoroutine_Auto(destruirCen());
+	    StartCoroutine(destruirCen());
 	}
     }
 

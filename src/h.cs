@@ -10,7 +10,7 @@ public class h : MonoBehaviour
 {
     public virtual void Start()
     {
-	StartCoroutine_Auto(desligar());
+	StartCoroutine(desligar());
     }
 
     public virtual IEnumerator desligar()

@@ -190,7 +190,6 @@ namespace UnityEngine
         public bool enabled = true;
         public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
         public void StartCoroutine(string methodName) => Engine.Call(this, methodName);
-        public void StartCoroutine_Auto(IEnumerator routine) => Engine.StartRoutine(this, routine);
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, method = methodName, next = Time.time + time, rate = repeatRate });
         public static void print(object message) => Engine.Write("print " + message);
