@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,7 +32,7 @@ public class escolha : MonoBehaviour
     {
 	// Keeps the screen awake while in the menu.
 	Screen.sleepTimeout = SleepTimeout.NeverSleep;
-	cash.text = RuntimeServices.op_Addition("$ ", PlayerPrefs.GetInt("cash").ToString());
+	cash.text = "$ " + PlayerPrefs.GetInt("cash");
     }
 
     public virtual void next()
@@ -155,7 +154,7 @@ public class escolha : MonoBehaviour
 	    PlayerPrefs.SetString("comprado", "moto2");
 	    botaoBuy.SetActive(false);
 	    botaoPlay.SetActive(true);
-	    cash.text = RuntimeServices.op_Addition("$ ", PlayerPrefs.GetInt("cash").ToString());
+	    cash.text = "$ " + PlayerPrefs.GetInt("cash");
 	}
     }
 
@@ -169,7 +168,7 @@ public class escolha : MonoBehaviour
 	    PlayerPrefs.SetString("comprado3", "moto3");
 	    botaoBuy3.SetActive(false);
 	    botaoPlay.SetActive(true);
-	    cash.text = RuntimeServices.op_Addition("$ ", PlayerPrefs.GetInt("cash").ToString());
+	    cash.text = "$ " + PlayerPrefs.GetInt("cash");
 	}
     }
 }
