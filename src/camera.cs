@@ -86,8 +86,7 @@ public class camera : MonoBehaviour
 
     public virtual IEnumerator terminarfase()
     {
-	GameObject carcaca;
-	carcaca = GameObject.Find("TukTuk");
+	GameObject carcaca = GameObject.Find("TukTuk");
 	Instantiate(carroQuebrado, carcaca.transform.position, carcaca.transform.rotation);
 	// The wreck copy takes the place of the original, which is only hidden, not destroyed.
 	carcaca.gameObject.SetActive(false);

@@ -63,11 +63,8 @@ public class camera_fps : MonoBehaviour
 	    Instantiate(motoHarley, pos.transform.position, pos.transform.rotation);
 	    // Only the Harley moves the camera 0.21 units back on z before the offset is captured, so
 	    // the shift holds for the whole ride.
-	    Vector3 posicaoAjustada;
-	    float zAjustado;
-	    zAjustado = transform.position.z - 0.21f;
-	    posicaoAjustada = transform.position;
-	    posicaoAjustada.z = zAjustado;
+	    Vector3 posicaoAjustada = transform.position;
+	    posicaoAjustada.z -= 0.21f;
 	    transform.position = posicaoAjustada;
 	    // The offset is read after any adjustment, so it includes it.
 	    posicao = transform.position;
@@ -88,8 +85,7 @@ public class camera_fps : MonoBehaviour
 
     public virtual IEnumerator terminarfase()
     {
-	GameObject carcaca;
-	carcaca = GameObject.Find("CoupeP");
+	GameObject carcaca = GameObject.Find("CoupeP");
 	Instantiate(carroQuebrado, carcaca.transform.position, carcaca.transform.rotation);
 	carcaca.gameObject.SetActive(false);
 	// Same timing as camera: two seconds on the wreck, one on the ad.

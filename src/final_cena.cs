@@ -20,7 +20,6 @@ public class final_cena : MonoBehaviour
 	if (Input.GetMouseButtonDown(0))
 	{
 	    RaycastHit hit;
-	    hit = default(RaycastHit);
 	    Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 	    if (Physics.Raycast(ray, out hit))
 	    {

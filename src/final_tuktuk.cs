@@ -75,19 +75,13 @@ public class final_tuktuk : MonoBehaviour
 
     public void jogarDenovo()
     {
-        string fase = "fase2_perto";
-
-
-        StartCoroutine(acionar(fase));
+        StartCoroutine(acionar("fase2_perto"));
 
     }
 
     public void irMenu()
     {
-        string fase = "escolha";
-
-
-        StartCoroutine(acionar(fase));
+        StartCoroutine(acionar("escolha"));
 
     }
 

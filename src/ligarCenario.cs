@@ -16,11 +16,9 @@ public class ligarCenario : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other) 
 	{
-		bool jaColidiu = true;
-		
 		// The first hit moves the section; the next hit only re-arms it, so a section moves on
 		// every other pass through this trigger.
-		if(other.tag == "jogador" && podeDestruir == jaColidiu)
+		if(other.tag == "jogador" && podeDestruir)
 		{
 			
 			podeCriar = true;
@@ -28,7 +26,7 @@ public class ligarCenario : MonoBehaviour {
 			
 		}
 		
-		else if(other.tag == "jogador" && podeCriar == jaColidiu)
+		else if(other.tag == "jogador" && podeCriar)
 		{
 			
 			novoCenario.SetActive(true);

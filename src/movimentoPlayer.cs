@@ -156,9 +156,8 @@ public class movimentoPlayer : MonoBehaviour {
 		
 		void OnTriggerEnter(Collider other) 
 		{
-			bool podeColidir=true;
 			// podePegar blocks further pickups until half a second after the last one.
-			if(other.tag == "passageiro" && podePegar == podeColidir)
+			if(other.tag == "passageiro" && podePegar)
 			{
 				podePegar = false;
 				StartCoroutine(contagemPassageiros());
