@@ -177,10 +177,10 @@ public class SceneryTests : Game
     }
 
     [Fact]
-    public void HHidesItsObjectTwoSecondsAfterStart()
+    public void DesligarObjetoHidesItsObjectTwoSecondsAfterStart()
     {
-        var hidden = Scenes.New("h");
-        hidden.AddComponent<h>();
+        var hidden = Scenes.New("desligarObjeto");
+        hidden.AddComponent<desligarObjeto>();
         Lasts(() => hidden.activeSelf, 2);
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Hides its own object two seconds after it starts.
 /// </summary>
 [System.Serializable]
-public class h : MonoBehaviour
+public class desligarObjeto : MonoBehaviour
 {
     public virtual void Start()
     {
